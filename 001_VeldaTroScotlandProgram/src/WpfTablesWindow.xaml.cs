@@ -5,9 +5,12 @@ namespace VeldaTro.Scotland.Program
     using VeldaTro.Scotland.Portable.Library;
     using System;
     using System.Data;
+    using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Documents;
+    using System.Windows.Input;
+    using System.Windows.Media;
     using MessageBox = System.Windows.MessageBox;
     using TextBox = System.Windows.Controls.TextBox;
     using TextDataFormat = System.Windows.TextDataFormat;
@@ -18,6 +21,283 @@ namespace VeldaTro.Scotland.Program
     /// </summary>
     public partial class WpfTablesWindow : Window
     {
+        #region Fields
+        /// <summary>
+        /// the project, the settings and the tables of this window
+        /// </summary>
+        private readonly ProjectDataPackage Pdp;
+        private readonly ProgramSettings psMain;
+        private readonly TablesDefineClassic tdc;
+
+        /// <summary>
+        /// whether levels are shown, and the level column's index or -1 when hidden
+        /// </summary>
+        private readonly TableUseLevel tul;
+        private readonly int indexOfLevel;
+
+        /// <summary>
+        /// brushes for typed text and for text taken from an entry
+        /// </summary>
+        private readonly SolidColorBrush scbNormal = SystemColors.WindowTextBrush;
+        private readonly SolidColorBrush scbDefault = Brushes.Gray;
+
+        /// <summary>
+        /// level of the last selected table, new tables take it
+        /// </summary>
+        private int lastSelectedLevel = 1;
+
+        /// <summary>
+        /// true while the tables list is changed, so its selection is not shown
+        /// </summary>
+        private bool drawingTablesList;
+
+        private bool onlyNewGridTablesSelected;
+        private bool anyNewGridTablesSelected;
+        private string strTableShowingName;
+        private TableClassic tcShowingNow;
+
+        /// <summary>
+        /// caret positions kept while the details are refilled
+        /// </summary>
+        private int caretColsEntry, caretColText, caretRowsEntry, caretRowText, caretFilterText;
+
+        /// <summary>
+        /// set while a definition, entry or text is changed in its own box
+        /// </summary>
+        private bool fromFilterDef, fromArithDef, changedEntryCol, changedEntryRow, changedDefFilt;
+        private bool textIsLockedCol, textIsLockedRow, textIsLockedFilt;
+        #endregion Fields
+
+        #region Constructor
+        /// <summary>
+        /// the tables window of a project
+        /// </summary>
+        /// <param name="pdp">the survey project</param>
+        /// <param name="ps">settings of the program</param>
+        /// <param name="tdcIn">the tables of the project</param>
+        public WpfTablesWindow(ProjectDataPackage pdp, ProgramSettings ps, TablesDefineClassic tdcIn)
+        {
+            InitializeComponent();
+            Pdp = pdp;
+            psMain = ps;
+            tdc = tdcIn;
+
+            // levels are only shown when the project has more than one
+            tul = Pdp.Levels > 1 ? TableUseLevel.Yes : TableUseLevel.Hide;
+            if (tul == TableUseLevel.Hide)
+            {
+                TablesGridView.Columns.Remove(LevelColumn);
+                ComboLevel.Visibility = System.Windows.Visibility.Collapsed;
+                indexOfLevel = -1;
+            }
+            else
+            {
+                indexOfLevel = TablesGridView.Columns.IndexOf(LevelColumn);
+                for (int level = 1; level <= Pdp.Levels; level++)
+                {
+                    ComboLevel.Items.Add(level);
+                }
+            }
+
+            // the entries to make tables from and the tables made
+            EntriesList.ItemsSource = Pdp.Entries;
+            TablesListView.ItemsSource = tdc.TcList;
+            ShowTablesNowSelected();
+        }
+        #endregion Constructor
+
+        #region Handlers
+        /// <summary>
+        /// show the details of the tables now selected
+        /// </summary>
+        private void TablesListView_SelectionChanged(object sender, SelectionChangedEventArgs scea)
+        {
+            // skipped while the list is being changed
+            if (drawingTablesList) return;
+            ShowTablesNowSelected();
+        }
+
+        /// <summary>
+        /// check the tables, faults are shown by the check itself
+        /// </summary>
+        private void ButtonCheck_Click(object sender, RoutedEventArgs rea)
+        {
+            if (AreTablesOK(true))
+            {
+                MessageBox.Show(this, AllTexts.INF_Check_Good, AllTexts.INF_Banner_Completed, MessageBoxButton.OK, MessageBoxImage.Information);
+            }
+        }
+
+        /// <summary>
+        /// write the tables to a spreadsheet and open it
+        /// </summary>
+        private void ButtonSpreadsheet_Click(object sender, RoutedEventArgs rea)
+        {
+            TablesListToSpreadsheet();
+        }
+
+        /// <summary>
+        /// make tables of the type the menu item clicked holds
+        /// </summary>
+        private void EntriesMenu_Click(object sender, RoutedEventArgs rea)
+        {
+            CreateNewTablesFromSelected((TableContextCreateType)((MenuItem)rea.OriginalSource).Tag);
+        }
+
+        /// <summary>
+        /// drag the selected entries out of the entries list
+        /// </summary>
+        private void EntriesList_MouseMove(object sender, MouseEventArgs mea)
+        {
+            if (mea.LeftButton != MouseButtonState.Pressed || EntriesList.SelectedItems.Count == 0) return;
+
+            // one entry goes as its own type, several as a collection, with their names as text
+            EntryCollection ec = SortSelectedEntries();
+            DataObject dob = new DataObject();
+            if (ec.Count == 1)
+            {
+                dob.SetData(ec[0].GetType().ToString() + ".WPF", ec[0]);
+            }
+            else
+            {
+                dob.SetData(typeof(EntryCollection).ToString() + ".WPF", ec);
+            }
+            dob.SetText(string.Join(" ", ec.Select(et => et.Name)), TextDataFormat.Text);
+            DragDrop.DoDragDrop(EntriesList, dob, DragDropEffects.Copy);
+        }
+        #endregion Handlers
+
+        #region Helpers
+        /// <summary>
+        /// show the details of the selected tables, or clear them when none is
+        /// </summary>
+        private void ShowTablesNowSelected()
+        {
+            ClearTableDetails();
+            if (TablesListView.SelectedItems.Count == 0)
+            {
+                SetTableEnables(false);
+            }
+            else
+            {
+                // one table is shown as a selection of one
+                SetManyTableDetails();
+            }
+        }
+
+        /// <summary>
+        /// unselect all tables without showing the change
+        /// </summary>
+        private void ClearSelectedNoDrawing()
+        {
+            drawingTablesList = true;
+            TablesListView.SelectedItems.Clear();
+            drawingTablesList = false;
+        }
+
+        /// <summary>
+        /// find the last selected table, keep its level for new tables
+        /// </summary>
+        /// <returns>its index in the list, or the last index when none is selected</returns>
+        private int GetLastSelectedIndex()
+        {
+            int index = -1;
+            foreach (TableClassic tc in TablesListView.SelectedItems)
+            {
+                index = Math.Max(index, tdc.TcList.IndexOf(tc));
+            }
+
+            // none selected puts new tables at the end, at the first level
+            if (index < 0)
+            {
+                lastSelectedLevel = 1;
+                return tdc.TcList.Count - 1;
+            }
+
+            lastSelectedLevel = tdc.TcList[index].TrailerLevel;
+            return index;
+        }
+
+        /// <summary>
+        /// the selected entries in the order of the entries list
+        /// </summary>
+        private EntryCollection SortSelectedEntries()
+        {
+            EntryCollection ec = new EntryCollection();
+            ec.AddRange(EntriesList.SelectedItems.Cast<Entry>().OrderBy(et => Pdp.Entries.IndexOf(et)));
+            return ec;
+        }
+
+        /// <summary>
+        /// put a new table in the list at the index and select it
+        /// </summary>
+        private void AddNewAndSelectTable(TableClassic tc, int index)
+        {
+            tdc.TcList.Insert(index, tc);
+            TablesListView.SelectedItems.Add(tc);
+        }
+
+        /// <summary>
+        /// set the filter in use of every table
+        /// </summary>
+        private void SetAllFiltersForCL()
+        {
+            EntryLog el = new EntryLog(AllTexts.INF_Log_Save, tdc.StrFullPath);
+            foreach (TableClassic tc in tdc.TcList)
+            {
+                SetFilterForCL(el, tc, null);
+            }
+        }
+
+        /// <summary>
+        /// set the filter definition and text a table uses
+        /// </summary>
+        /// <param name="el">log of the job</param>
+        /// <param name="tc">table to set</param>
+        /// <param name="dtc">definition to use, or null for the table's own</param>
+        private void SetFilterForCL(EntryLog el, TableClassic tc, DefineTableClassic dtc)
+        {
+            // the given definition, else the table's own
+            DefineTableClassic dtcUse = dtc ?? tc.DtcFilter;
+            tc.StrFilterDefUse = dtcUse == null ? "" : dtcUse.ToStringSpaced();
+
+            // typed text is used, else the definition is its own text
+            tc.StrFilterTextUse = string.IsNullOrWhiteSpace(tc.StrFilterText) ? tc.StrFilterDefUse : tc.StrFilterText;
+        }
+
+        /// <summary>
+        /// a grid with responses in its rows also shows row percents
+        /// </summary>
+        private void SetFormatsForGrid(TableClassic tc)
+        {
+            if (tc.IsRowResponses)
+            {
+                tc.FsList.Add(AllTexts.INF_Format_RowPercent);
+            }
+        }
+
+        /// <summary>
+        /// whether an entry can be used
+        /// </summary>
+        /// <param name="et">entry to test</param>
+        /// <param name="needResponses">true when it must have responses from a list</param>
+        /// <param name="needData">true when it must have answers in the data</param>
+        private bool IsEntryValid(Entry et, bool needResponses, bool needData)
+        {
+            if (et == null || et.IsQuestionOrVariable == false) return false;
+            QueVarEntry en = (QueVarEntry)et;
+            return (needResponses == false || en.HasResponseFromList) && (needData == false || en.HasAnswerInData);
+        }
+
+        /// <summary>
+        /// whether at least one of the entries can be used
+        /// </summary>
+        private bool AreAnyEntriesValid(EntryCollection ec, bool needResponses, bool needData)
+        {
+            return ec.Any(et => IsEntryValid(et, needResponses, needData));
+        }
+        #endregion Helpers
+
         #region To_Set_And_Enable
         /// <summary>
         /// set the table details in the grid, the mutiple select table case
@@ -999,6 +1279,7 @@ namespace VeldaTro.Scotland.Program
 
                                 // value in name and columns used same as the explicit other version
                                 // add one scroll to index
+                                tc.StrName = en.Name;
                                 tc.EntryCol = en;
                                 tc.StrColName = en.Name;
                                 AddNewAndSelectTable(tc, index++);
