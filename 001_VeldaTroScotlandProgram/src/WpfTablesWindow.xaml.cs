@@ -715,7 +715,7 @@ namespace VeldaTro.Scotland.Program
 
                 // not all tables have a banks
                 ShowVaries(diffIsCol, sameIsCol, SingleColumn);
-                if (diffIsCol != false)
+                if (diffIsCol == null || sameIsCol)
                 {
                     ShowVaries(diffBank, sameBank, WhichColumn);
                     LabelWhichColumn.IsEnabled = true;
@@ -760,7 +760,7 @@ namespace VeldaTro.Scotland.Program
 
                 // not all types have maximum rows, stats that show common answers
                 // in rows can use this feature
-                if (diffIsMaxRows != false)
+                if (diffIsMaxRows == null || sameIsMaxRows)
                 {
                     LabelMaxRows.IsEnabled = true;
                     MaxRows.IsEnabled = true;
