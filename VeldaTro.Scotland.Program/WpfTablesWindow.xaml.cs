@@ -17,7 +17,7 @@ namespace VeldaTro.Scotland.Program
     #endregion using
 
     /// <summary>
-    /// Interaction logic for WpfTables.xaml
+    /// Interaction logic for WpfTablesWindow.xaml
     /// </summary>
     public partial class WpfTablesWindow : Window
     {
@@ -308,11 +308,9 @@ namespace VeldaTro.Scotland.Program
             // this to avoid: absent-present-divide table exceptions
             onlyNewGridTablesSelected = true;
 
-            string strTitle = AllTexts.INF_Table_Many;
-            int totalSelected = TablesListView.SelectedItems.Count;
-            string strTemp = strTitle + totalSelected.ToString();
-            TypeOfTable.Content = strTemp;
-            strTableShowingName = strTemp;
+            string strTypeOfTable = AllTexts.INF_Table_Many + TablesListView.SelectedItems.Count.ToString();
+            TypeOfTable.Content = strTypeOfTable;
+            strTableShowingName = strTypeOfTable;
             tcShowingNow = null;
 
             // items which all must be the same
@@ -485,12 +483,12 @@ namespace VeldaTro.Scotland.Program
                 }
 
                 // all tables have a text entry for columns, eventually
-                bool entryCol = !string.IsNullOrWhiteSpace(tc.StrColText);
-                SetVaries(entryCol, ref diffIsColText, ref sameIsColText);
+                bool isText = !string.IsNullOrWhiteSpace(tc.StrColText);
+                SetVaries(isText, ref diffIsColText, ref sameIsColText);
 
                 // When no text was typed the text of the column entry is compared instead, so a
                 // typed text and an entry text that read the same count as the same.
-                if (!entryCol)
+                if (!isText)
                 {
                     if (tc.EntryCol != null)
                     {
@@ -531,10 +529,10 @@ namespace VeldaTro.Scotland.Program
                 }
 
                 // all tables have a text entry for rows, eventually
-                entryCol = !string.IsNullOrWhiteSpace(tc.StrRowText);
-                SetVaries(entryCol, ref diffIsRowText, ref sameIsRowText);
+                isText = !string.IsNullOrWhiteSpace(tc.StrRowText);
+                SetVaries(isText, ref diffIsRowText, ref sameIsRowText);
 
-                if (!entryCol)
+                if (!isText)
                 {
                     if (tc.EntryRow != null)
                     {
@@ -564,10 +562,10 @@ namespace VeldaTro.Scotland.Program
                 SetVaries(strDefFilt, ref diffDefFilt, ref sameDefFilt);
 
                 // all tables have a text entry for filters, eventually
-                entryCol = !string.IsNullOrWhiteSpace(tc.StrFilterText);
-                SetVaries(entryCol, ref diffIsFilterText, ref sameIsFilterText);
+                isText = !string.IsNullOrWhiteSpace(tc.StrFilterText);
+                SetVaries(isText, ref diffIsFilterText, ref sameIsFilterText);
 
-                if (!entryCol)
+                if (!isText)
                 {
                     if (tc.StrFilterTextUse != null)
                     {
@@ -1199,23 +1197,23 @@ namespace VeldaTro.Scotland.Program
                 foreach (TableClassic tc in tdc.TcList)
                 {
                     DataRow dr = dt.NewRow();
-                    int ret = 0;
+                    int column = 0;
 
-                    dr[ret++] = tc.StrDisplaySyntax;
-                    dr[ret++] = tc.StrName;
-                    dr[ret++] = tc.StrTitle;
-                    dr[ret++] = tc.StrFootnote;
-                    dr[ret++] = tc.StrDisplayArith;
-                    dr[ret++] = tc.StrDisplayCol;
-                    dr[ret++] = tc.StrColText;
-                    dr[ret++] = tc.StrDisplayColFilt;
-                    dr[ret++] = tc.StrDisplayRow;
-                    dr[ret++] = tc.StrRowText;
-                    dr[ret++] = tc.StrDisplayRowFilt;
-                    dr[ret++] = tc.StrFilterDefUse;
-                    dr[ret++] = tc.StrFilterTextUse;
-                    dr[ret++] = tc.StrDisplayFormats;
-                    dr[ret++] = tc.StrDisplayQuantity;
+                    dr[column++] = tc.StrDisplaySyntax;
+                    dr[column++] = tc.StrName;
+                    dr[column++] = tc.StrTitle;
+                    dr[column++] = tc.StrFootnote;
+                    dr[column++] = tc.StrDisplayArith;
+                    dr[column++] = tc.StrDisplayCol;
+                    dr[column++] = tc.StrColText;
+                    dr[column++] = tc.StrDisplayColFilt;
+                    dr[column++] = tc.StrDisplayRow;
+                    dr[column++] = tc.StrRowText;
+                    dr[column++] = tc.StrDisplayRowFilt;
+                    dr[column++] = tc.StrFilterDefUse;
+                    dr[column++] = tc.StrFilterTextUse;
+                    dr[column++] = tc.StrDisplayFormats;
+                    dr[column++] = tc.StrDisplayQuantity;
                     // all calculated fields are purely for display so ignored
 
                     dt.Rows.Add(dr);
@@ -1224,11 +1222,11 @@ namespace VeldaTro.Scotland.Program
                 DataTableOptions dto = new DataTableOptions();
 
                 // rewrite and open a spreadsheet
-                string s = tdc.StrFullPath.Substring(0,tdc.StrFullPath.LastIndexOf('.')) + " Display.xlsx";
+                string strDisplayPath = tdc.StrFullPath.Substring(0,tdc.StrFullPath.LastIndexOf('.')) + " Display.xlsx";
                 // A negative result means the document was not written, so no viewer is opened.
-                if (OpenXMLHandling.CreateExcelDocument(dto, dt, s) >= 0)
+                if (OpenXMLHandling.CreateExcelDocument(dto, dt, strDisplayPath) >= 0)
                 {
-                    OpenXMLHandling.ViewFileInExcel(psMain, s);
+                    OpenXMLHandling.ViewFileInExcel(psMain, strDisplayPath);
                 }
             }
             catch (Exception ex)
